@@ -1,0 +1,16 @@
+namespace Application.Devices.Udp
+{
+	public enum BindMode
+	{
+		Any,
+		Select,
+	}
+
+
+	public enum CastMode
+	{
+		UniCast,
+		BroadCast,
+		MultiCast
+	}
+}

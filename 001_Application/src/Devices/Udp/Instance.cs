@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using DDK;
+
+namespace Application.Devices.Udp
+{
+    /// <summary>
+    /// UDP link: one async send at a time and blocking receives, done only when data is already
+    /// waiting.
+    /// </summary>
+    sealed class Instance : DeviceInstance
+    {
+        private UdpClient client_;
+        private IAsyncResult iar_send_;
+        private string local_text_;
+        private string remote_text_;
+
+        public Instance(Guid id, DeviceManager devm, DeviceDriver devd, DeviceProperty devp)
+            : base(id, devm, devd, devp)
+        {
+        }
+
+        protected override void OnCreate()
+        {
+        }
+
+        protected override void OnConnectReady()
+        {
+            var devp = DeviceProperty as Property;
+
+            // Any binds on every local address; Select binds to BindName; an unknown mode falls
+            // back to Any.
+            switch (devp.BindMode)
+            {
+                case BindMode.Any:
+                    client_ = new UdpClient(devp.BindPortNo);
+                    break;
+                case BindMode.Select:
+                    client_ = new UdpClient(devp.BindName, devp.BindPortNo);
+                    break;
+                default:
+                    client_ = new UdpClient(devp.BindPortNo);
+                    break;
+            }
+
+            // Unicast fixes the remote endpoint through Connect, which the later send and the
+            // remote text rely on; multicast joins no group here.
+            switch (devp.CastMode)
+            {
+                case CastMode.UniCast:
+                    client_.Connect(devp.RemoteName, devp.RemotePortNo);
+                    break;
+                case CastMode.BroadCast:
+                    client_.EnableBroadcast = true;
+                    break;
+                case CastMode.MultiCast:
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// UDP has no handshake, so the link counts as ready once the socket is bound.
+        /// </summary>
+        protected override bool OnConnectCheck()
+        {
+            return true;
+        }
+
+        protected override void OnConnected()
+        {
+            var devp = DeviceProperty as Property;
+
+            local_text_ = string.Format("{0:G}:{1:G}",
+                ((IPEndPoint)(client_.Client.LocalEndPoint)).Address.ToString(),
+                ((IPEndPoint)(client_.Client.LocalEndPoint)).Port.ToString()
+                );
+            switch (devp.CastMode)
+            {
+                case CastMode.UniCast:
+                    // RemoteEndPoint is set only after Connect, so only unicast can read it.
+                    remote_text_ = string.Format("{0:G}:{1:G}",
+                        ((IPEndPoint)(client_.Client.RemoteEndPoint)).Address.ToString(),
+                        ((IPEndPoint)(client_.Client.RemoteEndPoint)).Port.ToString()
+                        );
+                    break;
+                case CastMode.BroadCast:
+                    remote_text_ = "Broadcast";
+                    break;
+                case CastMode.MultiCast:
+                    remote_text_ = "Multicast";
+                    break;
+            }
+            
+            iar_send_ = null;
+        }
+
+        protected override void OnDisconnectReady()
+        {
+            client_.Close();
+        }
+
+        /// <summary>
+        /// Always false, so the link counts as down right after the socket is closed.
+        /// </summary>
+        protected override bool OnDisconnectCheck()
+        {
+            return false;
+        }
+
+        protected override void OnDisconnected()
+        {
+        }
+
+        protected override void OnDestroy()
+        {
+        }
+
+        protected override void OnPoll()
+        {
+            bool c_flag = false;  // conditional flag of send-status.
+            bool d_flag = false;  // conditional flag of recv-status.
+
+            if (iar_send_ != null && iar_send_.IsCompleted)
+            {
+                iar_send_ = null;
+            }
+            if (iar_send_ == null && SendBusy)
+            {
+                var src = SendDataPop(local_text_, remote_text_, true);
+                if (src != null)
+                {
+                    iar_send_ = client_.BeginSend(src, src.Length, null, null);
+                }
+            }
+            else
+            {
+                c_flag = true;
+            }
+            // Receive blocks, so it is called only when data is already waiting; each call reads
+            // one datagram, and the sender address becomes its source text.
+            if (client_.Available > 0)
+            {
+                int max_size = client_.Available;
+                if (max_size > 0)
+                {
+                    var IPAny = new IPEndPoint(IPAddress.Any, 0);
+                    var dst = client_.Receive(ref IPAny);
+                    RecvDataPush(dst, IPAny.ToString(), local_text_);
+                }
+            }
+            else
+            {
+                d_flag = true;
+            }
+            if (c_flag)
+            {
+                if (d_flag)
+                {
+                    System.Threading.Thread.Sleep(1);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using IronRuby;
+using Microsoft.Scripting.Hosting;
+
+namespace Application.ScriptEngines.Ruby
+{
+  sealed internal class Instance : ScriptInstance
+  {
+    /// <summary>
+    /// Control created on the constructing thread, giving API a target for Invoke from the script
+    /// thread.
+    /// </summary>
+    System.Windows.Forms.Control control_ = new System.Windows.Forms.Control();
+
+    public Instance(string source)
+      : base(source)
+    {
+    }
+
+    protected override void OnExecute()
+    {
+      IronRuby.Ruby.CreateRuntime();
+      var engine = IronRuby.Ruby.CreateEngine();
+      var scope = engine.CreateScope();
+      scope.SetVariable("api", new API(control_));
+
+      var source = engine.CreateScriptSourceFromString(this.Source);
+
+      // Any script error is swallowed so Execute still returns and EndState is set.
+      try {
+        source.Execute(scope);
+      }
+      catch(Exception) {
+        //何らかの例外が発生した場合はここにくる想定
+      }
+    }
+  }
+}

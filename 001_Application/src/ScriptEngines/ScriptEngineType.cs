@@ -1,0 +1,7 @@
+namespace Application.ScriptEngines
+{
+	enum ScriptEngineType
+	{
+		Ruby
+	}
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace VDK
+{
+    /// <summary>
+    /// Keeps at most one driver per ID and prunes disposed drivers whenever it is disposed or its
+    /// disposal state is read.
+    /// </summary>
+    public sealed class ViewManager : IDisposable
+    {
+        private volatile bool dispose_req_ = false;
+        private List<ViewDriver> drivers_ = new List<ViewDriver>();
+
+        public ViewManager()
+        {
+        }
+
+        public void Dispose()
+        {
+            this.dispose_req_ = true;
+            // Marks every driver first so the sweep below empties the list.
+            this.drivers_.ForEach((driver) => driver.Dispose());
+            this.Procedure();
+        }
+
+        public bool IsDispose
+        {
+            get
+            {
+                this.Procedure();
+                // True only while disposal was requested yet drivers remain after the sweep.
+                return this.dispose_req_ && this.drivers_.Count > 0;
+            }
+        }
+
+        public ViewDriver[] Drivers
+        {
+            get
+            {
+                bool lockTaken = false;
+                try
+                {
+                    // Other members read and write the list without this lock, so the copy is only
+                    // consistent against other callers of this property.
+                    System.Threading.Monitor.Enter(this.drivers_, ref lockTaken);
+                    return this.drivers_.ToArray();
+                }
+                finally
+                {
+                    if (lockTaken)
+                    {
+                        System.Threading.Monitor.Exit(this.drivers_);
+                    }
+                }
+            }
+        }
+
+        private void Procedure()
+        {
+            this.drivers_.RemoveAll((driver) => driver.IsDisposed == true);
+        }
+
+        internal void InstallDriver(ViewDriver viewd)
+        {
+            // After disposal begins, new drivers are ignored so the list stays empty.
+            if (this.dispose_req_)
+            {
+                return;
+            }
+            if (viewd == null)
+            {
+                return;
+            }
+            // A duplicate ID keeps the first driver; the newcomer is not added.
+            if (this.LoadDriver(viewd.ID) != null)
+            {
+                return;
+            }
+            this.drivers_.Add(viewd);
+        }
+
+        public ViewDriver LoadDriver(System.Guid viewid)
+        {
+            // Also returns disposed drivers that have not yet been swept; null if none match.
+            return this.drivers_.Find((driver) => driver.ID == viewid);
+        }
+    }
+}
