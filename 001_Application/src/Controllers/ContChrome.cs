@@ -141,7 +141,7 @@ namespace Application.Controllers
 
     public void OpenAboutForm()
     {
-      var form = new Forms.AboutFormMain();
+      var form = new Forms.AboutFormSub();
 
       form.ShowDialog();
       form.Dispose();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SDK.General;
 using DDK;
-using Defs = Application.Definitions;
 using Commands = Application.Commands;
 using Util = SDK.General;
 using Ctrl = Application.Controllers;

@@ -6,7 +6,6 @@ using System.IO;
 
 using SDK.Packets;
 using SDK.General;
-using SDK.Graphics;
 
 using Application.Interface;
 using Application.Modules;

@@ -7,8 +7,6 @@ namespace Application.Forms
     using Application.Controllers;
     using Application.Setup;
     using SDK.General;
-    using SDK.SysUtil;
-    using SDK.WinApi;
 
     /// <summary>
     /// AboutForm補助クラスです。

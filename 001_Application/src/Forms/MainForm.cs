@@ -8,7 +8,6 @@ using Application.Controllers;
 using Application.Controls;
 using Application.Interface;
 using Application.Modules;
-using Application.Properties;
 using Application.Setup;
 using SDK;
 using SDK.General;

@@ -1,5 +1,4 @@
 using System;
-using Defs = Application.Definitions;
 using Util = SDK.General;
 
 namespace Application.Interface

@@ -1,9 +1,7 @@
 namespace Application.Interface
 {
     using Application.Modules;
-    using SDK.Connections;
     using SDK.General;
-    using SDK.WinApi;
 
     internal sealed class DtLinkInfo
     {

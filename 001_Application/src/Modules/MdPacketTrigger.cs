@@ -83,7 +83,7 @@ namespace Application.Modules
                 return;
             }
 
-            // A null alias, DataType.Unknown, Direction.Incapability or a null pattern each mean
+            // A null alias, DataType.Unknown, Direction.Unknown or a null pattern each mean
             // that condition is not checked.
             if (this.trigger_alias_ != null)
             {
@@ -106,7 +106,7 @@ namespace Application.Modules
                 }
             }
 
-            if (this.trigger_dir_ != Direction.Incapability)
+            if (this.trigger_dir_ != Direction.Unknown)
             {
                 if (this.trigger_dir_ != packet.Direction)
                 {

@@ -44,7 +44,7 @@ namespace Application.PacketFilterModules
             {
                 // The filter is usable only when an operator is set and the value is not negative.
                 // value_ starts at -1, so a filter with no value set fails this check.
-                if (this.op_ == RelationOperator.NoDifinition)
+                if (this.op_ == RelationOperator.None)
                 {
                     return false;
                 }
@@ -84,9 +84,9 @@ namespace Application.PacketFilterModules
             /// <param name="op">演算子</param>
             protected override bool OnSetupOperator(RelationOperator op)
             {
-                // Any operator other than NoDifinition is stored. Operators not listed in
+                // Any operator other than None is stored. Operators not listed in
                 // OnFiltering fall to its default case.
-                if (op == RelationOperator.NoDifinition)
+                if (op == RelationOperator.None)
                 {
                     return false;
                 }
@@ -117,7 +117,7 @@ namespace Application.PacketFilterModules
             /// <param name="packet">パケット情報</param>
             protected override bool OnFiltering(PacketObject packet)
             {
-                // The length is the byte count of BinData. With GreaterThan and a value of 4, a
+                // The length is the byte count of BinData. With Greater and a value of 4, a
                 // 5-byte packet passes and a 4-byte packet does not.
                 int packet_length = packet.BinData.Count();
 
@@ -125,15 +125,15 @@ namespace Application.PacketFilterModules
                 {
                     case RelationOperator.Equal:
                         return packet_length == this.value_;
-                    case RelationOperator.NotEqual:
+                    case RelationOperator.Unequal:
                         return packet_length != this.value_;
-                    case RelationOperator.GreaterThan:
+                    case RelationOperator.Greater:
                         return packet_length > this.value_;
-                    case RelationOperator.LessThan:
+                    case RelationOperator.Less:
                         return packet_length < this.value_;
-                    case RelationOperator.GreaterThanEqual:
+                    case RelationOperator.GreaterEqual:
                         return packet_length >= this.value_;
-                    case RelationOperator.LessThanEqual:
+                    case RelationOperator.LessEqual:
                         return packet_length <= this.value_;
                     default:
                         // An operator not handled here lets every packet through.
@@ -181,7 +181,7 @@ namespace Application.PacketFilterModules
             /// </summary>
             protected override bool OnStableCheck()
             {
-                if (this.op_ == RelationOperator.NoDifinition)
+                if (this.op_ == RelationOperator.None)
                 {
                     return false;
                 }
@@ -220,9 +220,9 @@ namespace Application.PacketFilterModules
             /// <param name="op">演算子</param>
             protected override bool OnSetupOperator(RelationOperator op)
             {
-                // Aliases support only Equal and NotEqual, and ordering operators are rejected.
+                // Aliases support only Equal and Unequal, and ordering operators are rejected.
                 if (op != RelationOperator.Equal &&
-                    op != RelationOperator.NotEqual)
+                    op != RelationOperator.Unequal)
                 {
                     return false;
                 }
@@ -253,7 +253,7 @@ namespace Application.PacketFilterModules
             /// <param name="packet">パケット情報</param>
             protected override bool OnFiltering(PacketObject packet)
             {
-                // A packet whose owner has no gate fails both Equal and NotEqual.
+                // A packet whose owner has no gate fails both Equal and Unequal.
                 var gate = Singleton<ContGate>.Instance.FindGate(packet.Owner);
                 if (gate == null)
                 {
@@ -264,7 +264,7 @@ namespace Application.PacketFilterModules
                 {
                     // The comparison is ordinal and case-sensitive.
                     case RelationOperator.Equal   : return gate.Alias == this.value_;
-                    case RelationOperator.NotEqual: return gate.Alias != this.value_;
+                    case RelationOperator.Unequal: return gate.Alias != this.value_;
                     default: return false;
                 }
             }
@@ -308,7 +308,7 @@ namespace Application.PacketFilterModules
             /// </summary>
             protected override bool OnStableCheck()
             {
-                if (this.op_ == RelationOperator.NoDifinition)
+                if (this.op_ == RelationOperator.None)
                 {
                     return false;
                 }
@@ -348,11 +348,11 @@ namespace Application.PacketFilterModules
             protected override bool OnSetupOperator(RelationOperator op)
             {
                 if (op != RelationOperator.Equal &&
-                    op != RelationOperator.NotEqual &&
-                    op != RelationOperator.GreaterThan &&
-                    op != RelationOperator.GreaterThanEqual &&
-                    op != RelationOperator.LessThan &&
-                    op != RelationOperator.LessThanEqual)
+                    op != RelationOperator.Unequal &&
+                    op != RelationOperator.Greater &&
+                    op != RelationOperator.GreaterEqual &&
+                    op != RelationOperator.Less &&
+                    op != RelationOperator.LessEqual)
                 {
                     return false;
                 }
@@ -399,11 +399,11 @@ namespace Application.PacketFilterModules
                 switch (this.op_)
                 {
                     case RelationOperator.Equal           : return packet_time == this.value_;
-                    case RelationOperator.NotEqual        : return packet_time != this.value_;
-                    case RelationOperator.GreaterThan     : return packet_time >  this.value_;
-                    case RelationOperator.GreaterThanEqual: return packet_time >= this.value_;
-                    case RelationOperator.LessThan        : return packet_time <  this.value_;
-                    case RelationOperator.LessThanEqual   : return packet_time <= this.value_;
+                    case RelationOperator.Unequal        : return packet_time != this.value_;
+                    case RelationOperator.Greater     : return packet_time >  this.value_;
+                    case RelationOperator.GreaterEqual: return packet_time >= this.value_;
+                    case RelationOperator.Less        : return packet_time <  this.value_;
+                    case RelationOperator.LessEqual   : return packet_time <= this.value_;
                     // An operator not handled here rejects every packet, which is the opposite of
                     // the length filter's default.
                     default: return false;

@@ -1,6 +1,5 @@
 using System;
 
-using SDK.Utilities;
 
 namespace Application.Setup
 {

@@ -64,7 +64,7 @@ namespace Application.ScriptEngines.Ruby
             var trigger = new Modules.MdPacketTrigger();
             {
               trigger.TriggerDataType = SDK.Packets.DataType.Binary;
-              trigger.TriggerDirection = SDK.Packets.Direction.Receive;
+              trigger.TriggerDirection = SDK.Packets.Direction.Input;
               trigger.TriggetDataPattern = bin;
             }
 

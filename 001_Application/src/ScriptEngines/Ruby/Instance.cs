@@ -15,6 +15,8 @@ namespace Application.ScriptEngines.Ruby
     public Instance(string source)
       : base(source)
     {
+      // The handle is made here, on the UI thread, so that API can marshal onto it.
+      control_.CreateControl();
     }
 
     protected override void OnExecute()

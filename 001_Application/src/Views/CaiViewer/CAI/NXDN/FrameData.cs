@@ -1,5 +1,3 @@
-using SDK.Utilities;
-using SDK.Utilities.CAI.NXDN;
 
 using System;
 

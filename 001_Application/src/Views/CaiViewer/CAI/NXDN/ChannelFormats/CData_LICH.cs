@@ -1,4 +1,3 @@
-using SDK.Utilities.CAI.NXDN;
 
 using System;
 
