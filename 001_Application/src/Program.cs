@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 
@@ -24,6 +25,11 @@ namespace Application
 		private	const	int		POLL_INTERVAL = 10;
 
 		/// <summary>
+		/// ロック再試行間隔(ms)
+		/// </summary>
+		private	const	int		LOCK_RETRY_INTERVAL = 100;
+
+		/// <summary>
 		/// コントローラリスト (初期化順)
 		/// </summary>
 		private	static	Interface.IController[]	controllers_;
@@ -37,20 +43,18 @@ namespace Application
 		{
 			bool restart = args.Contains(ARG_RESTART);
 
-			// A restarted program waits for the old one to let go of the normal mutex; a second
+			// A restarted program waits for the old one to let go of the normal lock; a second
 			// normal start gives up at once.
-			using (var mutex_restart = new Mutex(false, SetupProfile.MutexName_Restart))
-			using (var mutex_normal = new Mutex(false, SetupProfile.MutexName_Normal))
+			var lock_restart = restart ? Lock(SetupProfile.MutexName_Restart, true) : null;
+			var lock_normal = Lock(SetupProfile.MutexName_Normal, restart);
+			if (lock_restart != null)
+				lock_restart.Dispose();
+
+			if (lock_normal == null)
+				return;
+
+			using (lock_normal)
 			{
-				if (restart)
-					mutex_restart.WaitOne();
-
-				if (!mutex_normal.WaitOne(restart ? Timeout.Infinite : 0))
-					return;
-
-				if (restart)
-					mutex_restart.ReleaseMutex();
-
 				System.Windows.Forms.Application.EnableVisualStyles();
 				System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
@@ -66,8 +70,38 @@ namespace Application
 				}
 
 				Cleanup();
+			}
+		}
 
-				mutex_normal.ReleaseMutex();
+		/// <summary>
+		/// 名前付きのロックを取得します (取得できなければ null)
+		/// </summary>
+		/// <remarks>
+		/// Named mutexes do not reach other processes under Mono, so the lock is a byte range lock
+		/// on a file of that name in the temporary folder; the system drops it when the process
+		/// ends.
+		/// </remarks>
+		/// <param name="name">ロック名</param>
+		/// <param name="wait">取得できるまで待つかどうか</param>
+		private static FileStream Lock ( string name, bool wait )
+		{
+			var file = new FileStream(Path.Combine(Path.GetTempPath(), name), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+			while (true)
+			{
+				try
+				{
+					file.Lock(0, 1);
+					return file;
+				}
+				catch (IOException)
+				{
+					if (!wait)
+					{
+						file.Dispose();
+						return null;
+					}
+					Thread.Sleep(LOCK_RETRY_INTERVAL);
+				}
 			}
 		}
 
@@ -140,7 +174,7 @@ namespace Application
 		/// </summary>
 		public static void Restart ()
 		{
-			// The new program waits on the normal mutex until this one has saved and ended.
+			// The new program waits on the normal lock until this one has saved and ended.
 			Process.Start(System.Windows.Forms.Application.ExecutablePath, ARG_RESTART);
 
 			Shutdown();
