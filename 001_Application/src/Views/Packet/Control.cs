@@ -354,6 +354,8 @@ namespace Application.Views.Packet
 			// 
 			this.TBox_DMCode.Name = "TBox_DMCode";
 			this.TBox_DMCode.Size = new System.Drawing.Size(120, 26);
+			// Mono lays a tool strip text box out at its minimum size, which is none by default.
+			this.TBox_DMCode.TextBox.MinimumSize = new System.Drawing.Size(120, 0);
 			this.TBox_DMCode.TextChanged += new System.EventHandler(this.TBox_DMCode_TextChanged);
 			// 
 			// Control

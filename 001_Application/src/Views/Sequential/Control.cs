@@ -408,6 +408,8 @@ namespace Application.Views.Sequential
 			// 
 			this.TBox_LFCode.Name = "TBox_LFCode";
 			this.TBox_LFCode.Size = new System.Drawing.Size(120, 26);
+			// Mono lays a tool strip text box out at its minimum size, which is none by default.
+			this.TBox_LFCode.TextBox.MinimumSize = new System.Drawing.Size(120, 0);
 			this.TBox_LFCode.TextChanged += new System.EventHandler(this.TBox_LFCode_TextChanged);
 			// 
 			// Control
