@@ -16,6 +16,29 @@ using Xunit;
 namespace Application.Tests
 {
     /// <summary>
+    /// Every test class joins this collection, so the program starts once before the first test
+    /// and is shut down, as at its end, after the last.
+    /// </summary>
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<AppFixture>
+    {
+    }
+
+    public sealed class AppFixture : IDisposable
+    {
+        public AppFixture()
+        {
+            App.Start();
+        }
+
+        public void Dispose()
+        {
+            Program.Cleanup();
+            Directory.Delete(App.Root, true);
+        }
+    }
+
+    /// <summary>
     /// Starts the program once, with its profile and language folders in a temporary folder, and
     /// polls it as its timer does.
     /// </summary>

@@ -6,13 +6,9 @@ using Xunit;
 
 namespace Application.Tests
 {
+    [Collection("App")]
     public class DeviceTests
     {
-        public DeviceTests()
-        {
-            App.Start();
-        }
-
         [Fact]
         public void TcpClientGateTalksWithItsPeerAndReconnects()
         {
