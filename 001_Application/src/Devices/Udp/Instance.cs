@@ -38,7 +38,7 @@ namespace Application.Devices.Udp
                     client_ = new UdpClient(devp.BindPortNo);
                     break;
                 case BindMode.Select:
-                    client_ = new UdpClient(devp.BindName, devp.BindPortNo);
+                    client_ = new UdpClient(new IPEndPoint(IPAddress.Parse(devp.BindName), devp.BindPortNo));
                     break;
                 default:
                     client_ = new UdpClient(devp.BindPortNo);
