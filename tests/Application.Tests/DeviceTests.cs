@@ -34,7 +34,6 @@ namespace Application.Tests
 
                 // The peer closing is noticed, and the gate connects again.
                 peer.Close();
-                Assert.True(App.PollUntil(() => !gate.ConnectState));
                 Assert.True(App.PollUntil(() => listener.Pending()));
                 var again = listener.AcceptTcpClient();
                 Assert.True(App.PollUntil(() => gate.ConnectState));

@@ -56,9 +56,10 @@ namespace Application.PacketLogFormats
                     packets.Add(packet);
                 }
             }
-            catch (IOException)
+            catch (Exception)
             {
-                // EndOfStreamException: the file ends inside a record.
+                // EndOfStreamException or a short owner (ArgumentException): the file ends inside
+                // a record; FormatException: a length that no packet log holds.
             }
         }
 
