@@ -87,6 +87,11 @@ namespace Application.Forms
             Location = ContProfile.Instance.AppState.MainFormPosition;
             Size = ContProfile.Instance.AppState.MainFormSize;
 
+            // ウィンドウサイズの変更を記録
+            // Hooked only now: the scaling in InitializeComponent changes the size too, and would
+            // overwrite the saved state and size before they are applied.
+            SizeChanged += MainForm_SizeChanged;
+
             // プロファイルの保存前イベントをフック
             ContProfile.Instance.SaveReady += OnProfileBackup;
 
