@@ -38,6 +38,12 @@ namespace Application.Tests
                 mode.SelectedIndex = 1;
                 ContPacket.Instance.Parse(new PacketObject[] { Input(Guid.Empty, 0x61, 0x3B, 0x62) });
                 Assert.Equal(before + "41 3B \n42 a;\nb", box.Text);
+
+                // A code with no hex digit encodes to no bytes: the data then runs on unbroken.
+                Private<ToolStripTextBox>(view, "TBox_LFCode").Text = "x";
+                ContPacket.Instance.Parse(new PacketObject[] { Input(Guid.Empty, 0x63, 0x3B, 0x64) });
+                Assert.Equal(before + "41 3B \n42 a;\nbc;d", box.Text);
+                Private<ToolStripTextBox>(view, "TBox_LFCode").Text = "3B";
                 Assert.Equal(Views.Sequential.DataViewMode.Ascii, prop.DataViewMode);
                 Assert.Equal("3B", prop.LineFeedPattern);
             }
@@ -74,6 +80,12 @@ namespace Application.Tests
                 Assert.Equal(new[] { (n + 1).ToString(), "PktViewGate", "2020/01/02 03:04:05.678", "src", "dst", "4", "41 42 0D 0A", "AB.." }, Row(list.Items[n]));
                 Assert.Equal(new[] { (n + 2).ToString(), "PktViewGate", "2020/01/02 03:04:05.678", "src", "dst", "3", "43 0D 0A", "C.." }, Row(list.Items[n + 1]));
                 Assert.Equal("0D 0A", prop.DelimitterPattern);
+
+                // A code with no hex digit encodes to no bytes: each packet is then one row, whole.
+                Private<ToolStripTextBox>(view, "TBox_DMCode").Text = " ";
+                ContPacket.Instance.Parse(new PacketObject[] { new BinaryPacket(gate.ID, Direction.Input, time, "src", "dst", new byte[] { 0x44, 0x0D, 0x0A, 0x45 }) });
+                Assert.Equal(n + 3, list.Items.Count);
+                Assert.Equal("44 0D 0A 45", Row(list.Items[n + 2])[6]);
             }
             finally
             {

@@ -9,7 +9,7 @@ namespace Application.Views.Packet
 	internal sealed class PacketParser
 	{
 		/// <summary>
-		/// Delimiter bytes to split on. A null value turns splitting off, and each packet then
+		/// Delimiter bytes to split on. A null or empty value turns splitting off, and each packet then
 		/// passes through whole.
 		/// </summary>
 		private byte[] dm_code_data_;
@@ -44,7 +44,7 @@ namespace Application.Views.Packet
 		{
 			var queue = new Queue<PacketObject>();
 
-			if (dm_code_data_ != null)
+			if (dm_code_data_ != null && dm_code_data_.Length > 0)
 			{
 				PacketObject p = null;
 

@@ -240,7 +240,7 @@ namespace Application.Views.Sequential
 
 			// 改行コード
 
-			if (this.lf_code_data_ != null)
+			if (this.lf_code_data_ != null && this.lf_code_data_.Length > 0)
 			{
 				if (this.lf_code_data_[this.lf_code_chkpos_] == data)
 				{
