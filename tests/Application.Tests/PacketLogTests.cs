@@ -49,7 +49,10 @@ namespace Application.Tests
                 ContPacket.Instance.Parse(Sample(Guid.NewGuid()));
                 ContView.Instance.SelectView(ContView.Instance.ViewManager.Drivers.OfType<Views.Packet.Driver>().Single().ID);
 
-                Open(path);
+                // Loading only reads: another reader that lets no one write the file, as a
+                // read-only file does, does not stop it.
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Open(path);
 
                 Assert.Equal(Fields(saved), Fields(App.Packets()));
                 var list = PacketList();

@@ -294,7 +294,7 @@ namespace Application.Controllers
 			{
 				// Each file is loaded into packets_ as it stands at that moment, after the clear
 				// above.
-				using (var fs = new FileStream(path, FileMode.Open))
+				using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
 					format.LoadPackets(fs, packets_, form);
 			}
 
