@@ -90,19 +90,19 @@ namespace Application.Controls
                 Rectangle str_rect = new Rectangle();
                 StringFormat alignment = new StringFormat();
 
-                // The icon is a square inset 5 px from the clip rectangle; for a clip 30 px high
-                // the side is 30-2*5=20.
-                img_rect.X = e.ClipRectangle.X + DRAW_IMAGE_SPACE;
-                img_rect.Y = e.ClipRectangle.Y + DRAW_IMAGE_SPACE;
-                img_rect.Width = e.ClipRectangle.Height - DRAW_IMAGE_SPACE * 2;
+                // The icon is a square inset 5 px from the client rectangle; for a button 30 px
+                // high the side is 30-2*5=20.
+                img_rect.X = ClientRectangle.X + DRAW_IMAGE_SPACE;
+                img_rect.Y = ClientRectangle.Y + DRAW_IMAGE_SPACE;
+                img_rect.Width = ClientRectangle.Height - DRAW_IMAGE_SPACE * 2;
                 img_rect.Height = img_rect.Width;
 
                 // Text starts 5 px after the icon; with the icon at x=5, side 20, it starts at
                 // x=30.
                 str_rect.X = img_rect.Right + DRAW_IMAGE_SPACE;
-                str_rect.Y = e.ClipRectangle.Y;
-                str_rect.Width = e.ClipRectangle.Width - img_rect.Width - DRAW_IMAGE_SPACE;
-                str_rect.Height = e.ClipRectangle.Height;
+                str_rect.Y = ClientRectangle.Y;
+                str_rect.Width = ClientRectangle.Width - img_rect.Width - DRAW_IMAGE_SPACE;
+                str_rect.Height = ClientRectangle.Height;
 
                 alignment.Alignment = StringAlignment.Near;
                 alignment.LineAlignment = StringAlignment.Center;
@@ -119,7 +119,7 @@ namespace Application.Controls
                 alignment.LineAlignment = StringAlignment.Center;
 
                 // The empty state draws centred gray text and no icon.
-                e.Graphics.DrawString(text, DRAW_FONT, DRAW_BRUSH_EMPTY, e.ClipRectangle, alignment);
+                e.Graphics.DrawString(text, DRAW_FONT, DRAW_BRUSH_EMPTY, ClientRectangle, alignment);
             }
         }
 
