@@ -68,11 +68,12 @@ namespace Application.Tests
                 Assert.Equal(new byte[] { 4, 5 }, App.Read(clients[1].GetStream(), 2));
 
                 // Disconnect closes every client and the listener; removing the gate ends its
-                // instance, which closes them too.
+                // instance, which closes them too. ConnectState drops before the instance thread
+                // closes them, so each check waits.
                 gate.ConnectReq = false;
                 Assert.True(App.PollUntil(() => !gate.ConnectState));
                 clients.ForEach(AssertClosed);
-                Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
+                Assert.True(App.PollUntil(() => Refused(port)));
 
                 gate.ConnectReq = true;
                 Assert.True(App.PollUntil(() => gate.ConnectState));
@@ -81,7 +82,7 @@ namespace Application.Tests
                 App.RemoveGate(gate);
                 Assert.Null(ContGate.Instance.FindGate(gate.ID));
                 AssertClosed(clients[2]);
-                Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
+                Assert.True(App.PollUntil(() => Refused(port)));
             }
             finally
             {
@@ -226,6 +227,22 @@ namespace Application.Tests
         {
             client.ReceiveTimeout = 5000;
             Assert.Equal(0, client.GetStream().Read(new byte[1], 0, 1));
+        }
+
+        /// <summary>
+        /// Whether a connect to the port is refused; a connect that gets through is closed again.
+        /// </summary>
+        private static bool Refused(int port)
+        {
+            try
+            {
+                new TcpClient("127.0.0.1", port).Close();
+                return false;
+            }
+            catch (SocketException)
+            {
+                return true;
+            }
         }
 
         private static Probe NewProbe()
