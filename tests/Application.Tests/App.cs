@@ -44,7 +44,7 @@ namespace Application.Tests
     /// </summary>
     static class App
     {
-        public static readonly string Root = Path.Combine(Path.GetTempPath(), "gatedebugger-tests-" + Process.GetCurrentProcess().Id);
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "test-profile-" + Process.GetCurrentProcess().Id);
 
         static bool started_;
 

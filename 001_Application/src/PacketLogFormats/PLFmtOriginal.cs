@@ -5,6 +5,7 @@ namespace Application.PacketLogFormats
     using System.Linq;
     using System.Text;
     using Application.Forms;
+    using Application.Setup;
     using SDK.Packets;
 
     /// <summary>
@@ -17,7 +18,7 @@ namespace Application.PacketLogFormats
     internal sealed class PLFmtOriginal : PacketLogFormat
     {
         // ファイル識別子
-        private const string FILE_HEADER = "GateDebugger.PacketLog";
+        private const string FILE_HEADER = SetupProfile.AppName + ".PacketLog";
         private const int FILE_VERSION = 1;
 
         /// <summary>
