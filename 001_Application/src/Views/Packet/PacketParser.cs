@@ -9,8 +9,8 @@ namespace Application.Views.Packet
 	internal sealed class PacketParser
 	{
 		/// <summary>
-		/// Delimiter bytes to split on. A null or empty value turns splitting off, and each packet then
-		/// passes through whole.
+		/// Delimiter bytes to split on. A null or empty value turns splitting off, and each packet
+		/// then passes through whole.
 		/// </summary>
 		private byte[] dm_code_data_;
 		/// <summary>
