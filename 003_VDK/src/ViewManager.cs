@@ -30,8 +30,8 @@ namespace VDK
             get
             {
                 this.Procedure();
-                // True only while disposal was requested yet drivers remain after the sweep.
-                return this.dispose_req_ && this.drivers_.Count > 0;
+                // True once disposal was requested and the sweep has dropped every driver.
+                return this.dispose_req_ && this.drivers_.Count == 0;
             }
         }
 

@@ -116,6 +116,29 @@ namespace Application.Tests
         }
 
         [Fact]
+        public void SaveThatFailsKeepsTheOldFileAndANullPropertySavesEmpty()
+        {
+            var path = Path.Combine(App.Root, "save-fail.xml");
+            File.WriteAllText(path, "old");
+            // XML serialization can't write a dictionary.
+            Assert.ThrowsAny<Exception>(() => SDK.General.Serializer.Save(path, new Dictionary<string, int>()));
+            Assert.Equal("old", File.ReadAllText(path));
+
+            SDK.Serializer.XmlSerializer.Save(new Named { Number = 7 }, path);
+            var back = new Named();
+            SDK.Serializer.XmlSerializer.Load(back, path);
+            Assert.Equal(7, back.Number);
+            File.Delete(path);
+        }
+
+        public class Named
+        {
+            public string Name { get; set; }
+            public int Number { get; set; }
+            public override string ToString() { return "Named"; }
+        }
+
+        [Fact]
         public void SecondStartExitsAndLeavesTheFirstRunning()
         {
             var exe = Path.Combine(Path.GetDirectoryName(typeof(StartTests).Assembly.Location), "../../../../../001_Application/bin/Debug/net48/Application.exe");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -272,6 +273,28 @@ namespace Application.Tests
             Assert.Equal(all.Skip(1), packets.GetRecentPackets(20002));
             Assert.Equal(all, packets.GetRecentPackets(ulong.MaxValue));
             Assert.Empty(packets.GetRecentPackets(0));
+
+            // Enumerating goes on over what was kept when it began, while packets are added.
+            var count = 0;
+            foreach (var p in packets)
+            {
+                packets.Add(p);
+                count++;
+            }
+            Assert.Equal(all.Length, count);
+
+            // Equal attributes are one key.
+            Assert.Single(new HashSet<PacketAttribute> { all[0].Attribute, all[1].Attribute });
+        }
+
+        [Fact]
+        public void ViewManagerIsDisposedOnceItsDriversAreSwept()
+        {
+            var viewm = new VDK.ViewManager();
+            new Views.Sequential.Driver(viewm);
+            Assert.False(viewm.IsDispose);
+            viewm.Dispose();
+            Assert.True(viewm.IsDispose);
         }
 
         [Fact]

@@ -17,6 +17,10 @@ namespace SDK.Controlls
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				font_system_.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -108,18 +108,20 @@ namespace SDK.Controlls
 
 			Int32 max = 0;
 			if (data_ != null) {
-				// One scroll step per 16-byte row; 40 bytes give Maximum 2, rows starting at 0, 16
-				// and 32.
-				max = data_.Length / 16;
+				// One scroll step per 16-byte row; 40 bytes give a last row 2, rows starting at 0,
+				// 16 and 32, and 32 bytes a last row 1.
+				max = (data_.Length - 1) / 16;
 			}
 
+			// The bar reaches Maximum minus LargeChange plus one, so Maximum is raised by the
+			// LargeChange of 3 less one to let it reach the last row.
 			VScrollBar.Minimum = 0;
-			VScrollBar.Maximum = max;
+			VScrollBar.Maximum = max + 3 - 1;
 			VScrollBar.Value = 0;
 			VScrollBar.SmallChange = 1;
 			VScrollBar.LargeChange = 3;
-			// With fewer than 16 bytes Maximum is 0 and the bar is disabled.
-			VScrollBar.Enabled = (VScrollBar.Minimum < VScrollBar.Maximum);
+			// With 16 bytes or fewer there is one row and the bar is disabled.
+			VScrollBar.Enabled = (0 < max);
 
 			this.Invalidate();
 		}
@@ -157,7 +159,7 @@ namespace SDK.Controlls
 			s1.AppendLine("ADDRESS");
 			// The header line takes the first text row, so the data rows are drawn one font height
 			// lower.
-			for (Int32 i = addr_top; i < addr_end + 1; i+=16) {
+			for (Int32 i = addr_top; i < addr_end; i+=16) {
 				s1.AppendLine(String.Format("{0:X8}", i));
 			}
 
@@ -256,7 +258,7 @@ namespace SDK.Controlls
 			Int32 delta = e.Delta < 0 ? 1 : -1;
 			val += delta;
 			val = Math.Max(val, VScrollBar.Minimum);
-			val = Math.Min(val, VScrollBar.Maximum);
+			val = Math.Min(val, VScrollBar.Maximum - VScrollBar.LargeChange + 1);
 
 			VScrollBar.Value = val;
 

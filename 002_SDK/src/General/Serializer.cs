@@ -29,9 +29,11 @@ namespace SDK.General
 				Directory.CreateDirectory(directory_path);
 			}
 
-			// FileMode.Create truncates an existing file before serializing.
-			using (FileStream file = new FileStream(path, FileMode.Create)) {
-				Save(file, obj);
+			// The object is serialized in memory first, so a failure leaves an existing file as it
+			// was.
+			using (MemoryStream memory = new MemoryStream()) {
+				Save(memory, obj);
+				File.WriteAllBytes(path, memory.ToArray());
 			}
 		}
 
@@ -45,13 +47,9 @@ namespace SDK.General
 				return;
 			}
 
-			try {
-				XmlSerializer xmlserial = new XmlSerializer(obj.GetType());
-				xmlserial.Serialize(stream, obj);
-			}
-			catch (Exception) {
-
-			}
+			// An error reaches the caller.
+			XmlSerializer xmlserial = new XmlSerializer(obj.GetType());
+			xmlserial.Serialize(stream, obj);
 		}
 
 		public static Object Load(String path, Type type)
@@ -68,7 +66,7 @@ namespace SDK.General
 				return null;
 			}
 
-			using (FileStream file = new FileStream(path, FileMode.Open)) {
+			using (FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read)) {
 				return Load(file, type);
 			}
 		}

@@ -67,8 +67,8 @@ namespace SDK.Packets
 
 		public override int GetHashCode()
 		{
- 			// Reference hash, so equal attributes may hash differently in dictionaries.
- 			return base.GetHashCode();
+			// Built from the fields that Equals compares, so equal attributes hash alike.
+			return owner_.GetHashCode() ^ data_type_.GetHashCode() ^ direction_.GetHashCode();
 		}
 
 		#endregion

@@ -113,12 +113,13 @@ namespace SDK.Packets
 		/// </summary>
 		public IEnumerator<PacketObject> GetEnumerator()
 		{
-			// Oldest to newest: L2 then L1, without taking the lock.
-			foreach (var packet in cache_l2_) {
-				yield return packet;
+			// Oldest to newest: L2 then L1, copied under the lock so that Add may run meanwhile.
+			PacketObject[] packets;
+			lock (SYNCOBJ) {
+				packets = cache_l2_.Concat(cache_l1_).ToArray();
 			}
 
-			foreach (var packet in cache_l1_) {
+			foreach (var packet in packets) {
 				yield return packet;
 			}
 		}

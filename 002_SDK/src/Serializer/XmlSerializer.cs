@@ -42,8 +42,12 @@ namespace SDK.Serializer
                 {
                     xw.WriteStartElement(pi.Name);
                     // Each property value goes through XmlWriter.WriteValue, so a type it cannot
-                    // write throws out of Save.
-                    xw.WriteValue(pi.GetValue(data, null));
+                    // write throws out of Save; a null value leaves the element empty.
+                    object value = pi.GetValue(data, null);
+                    if (value != null)
+                    {
+                        xw.WriteValue(value);
+                    }
                     xw.WriteEndElement();
                 }
                 xw.WriteEndElement();
@@ -58,7 +62,7 @@ namespace SDK.Serializer
             if (path.Length == 0) return;
             // A missing file is silently ignored, leaving the object's current values untouched.
             if (!File.Exists(path)) return;
-            using (FileStream fs = new FileStream(path, FileMode.Open))
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 Load(data, fs);
             }
