@@ -118,6 +118,16 @@ namespace Application.Tests
                 var from = new IPEndPoint(IPAddress.Any, 0);
                 Assert.Equal(new byte[] { 4, 5 }, peer.Receive(ref from));
                 Assert.Equal(port, from.Port);
+
+                // Multicast is not connected, so its sends name the remote endpoint; here it is
+                // this machine's.
+                var property = (Devices.Udp.Property)gate.DeviceProperty.Clone();
+                property.CastMode = Devices.Udp.CastMode.MultiCast;
+                gate.SelectDevice(property);
+                gate.ConnectReq = true;
+                Assert.True(App.PollUntil(() => gate.ConnectState));
+                gate.Send(new byte[] { 6 });
+                Assert.Equal(new byte[] { 6 }, peer.Receive(ref from));
             }
             finally
             {

@@ -113,10 +113,15 @@ namespace Application.Tests
                 ContLocale.Instance.SaveCurrent(path);
                 ContLocale.Instance.Language.Menu_File = text;
 
-                ContLocale.Instance.ReloadModule();
-                var module = ContLocale.Instance.LangModules.Single(m => m.FilePath == path);
-                ContProfile.Instance.AppOption.Language = module.DataName;
-                ContLocale.Instance.Load();
+                // Another reader that lets no one write the file, as a read-only file does, does
+                // not stop the listing or the load.
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    ContLocale.Instance.ReloadModule();
+                    var module = ContLocale.Instance.LangModules.Single(m => m.FilePath == path);
+                    ContProfile.Instance.AppOption.Language = module.DataName;
+                    ContLocale.Instance.Load();
+                }
                 Assert.Equal("Datei", ContLocale.Instance.Language.Menu_File);
             });
         }

@@ -29,6 +29,9 @@ namespace Application.Tests
                 Assert.Equal(Fields(packets), Fields(Load(File.ReadAllBytes(Path.Combine(dir, "a.plog")))));
                 Assert.Equal(new byte[] { 0x41, 0x42, 0x00, 0xFF, 0x43 }, File.ReadAllBytes(Path.Combine(dir, "a.bin")));
                 Assert.Equal(packets.Select(PLFmtCsv.ToLine), File.ReadAllLines(Path.Combine(dir, "a.csv")));
+
+                // A file that can't be written closes the dialog, and the error reaches the caller.
+                Assert.Throws<UnauthorizedAccessException>(() => Dialog(() => new FileFormats.FFmtPLogCsv().Save(dir)));
             }
             finally
             {
@@ -57,6 +60,10 @@ namespace Application.Tests
                 Assert.Equal(Fields(saved), Fields(App.Packets()));
                 var list = PacketList();
                 Assert.Equal(new[] { "41 42", "Hello", "00 FF 43" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[6].Text));
+
+                // A file that can't be opened closes the dialog, and the error reaches the caller.
+                using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
+                    Assert.Throws<IOException>(() => Open(path));
             }
             finally
             {
@@ -203,9 +210,17 @@ namespace Application.Tests
         }
 
         /// <summary>
-        /// Opens the file as File > Open does; a load dialog still open after 10 s is closed and fails the test.
+        /// Opens the file as File > Open does.
         /// </summary>
         static void Open(string path)
+        {
+            Dialog(() => new FileFormats.FFmtPLogOriginal().Open(path));
+        }
+
+        /// <summary>
+        /// Runs a load or save; a progress dialog still open after 10 s is closed and fails the test.
+        /// </summary>
+        static void Dialog(Action action)
         {
             var hung = false;
             using (var timer = new Timer { Interval = 10000 })
@@ -213,16 +228,22 @@ namespace Application.Tests
                 timer.Tick += (sender, e) =>
                 {
                     timer.Stop();
-                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<Forms.PacketLoadForm>().ToArray())
+                    foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<Forms.PacketProgressForm>().ToArray())
                     {
                         hung = true;
                         form.Close();
                     }
                 };
                 timer.Start();
-                new FileFormats.FFmtPLogOriginal().Open(path);
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    Assert.False(hung, "the progress dialog did not close");
+                }
             }
-            Assert.False(hung, "the load dialog did not close");
         }
 
         static ListView PacketList()

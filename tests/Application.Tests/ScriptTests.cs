@@ -82,16 +82,35 @@ namespace Application.Tests
                     "t = api.target",
                     "api.print(api.target)",
                     "api.print t",
-                    // The error ends the run: the line after it does not run.
+                    // The error ends the run and is printed: the line after it does not run.
                     "api.nosuch \"x\"",
                     "api.print \"after\""));
                 Assert.True(App.PollUntil(() => !ContScript.Instance.ScriptRunning, 10000));
-                Assert.Equal(new[] { "ScriptRuleTarget", "ScriptRuleTarget" }, Messages(from));
+                Assert.True(App.PollUntil(() => Messages(from).Length == 3));
+                Assert.Equal(new[] { "ScriptRuleTarget", "ScriptRuleTarget" }, Messages(from).Take(2));
+                Assert.Contains("nosuch", Messages(from)[2]);
             }
             finally
             {
                 App.PollUntil(() => !ContScript.Instance.ScriptRunning);
                 state.CommandTarget = target;
+            }
+        }
+
+        [Fact]
+        public void WaitPatternHitsAfterARepeatOfItsStart()
+        {
+            // As api.wait sets it up.
+            var trigger = new Modules.MdPacketTrigger { TriggerDataType = DataType.Binary, TriggerDirection = Direction.Input, TriggetDataPattern = new byte[] { 1, 1, 2 } };
+            ContPacket.Instance.RegisterTrigger(trigger);
+            try
+            {
+                ContPacket.Instance.Parse(new PacketObject[] { new BinaryPacket(Guid.Empty, Direction.Input, DateTime.Now, "", "", new byte[] { 1, 1, 1, 2 }) });
+                Assert.True(trigger.HitState);
+            }
+            finally
+            {
+                ContPacket.Instance.UnregisterTrigger(trigger);
             }
         }
 

@@ -113,7 +113,9 @@ namespace Application.Controllers
       Util.ClassUtil.Copy(option, ContProfile.Instance.AppOption);
 
       var form = new Application.Forms.OptionForm(option);
-      if(form.ShowDialog() != System.Windows.Forms.DialogResult.OK) {
+      var result = form.ShowDialog();
+      form.Dispose();
+      if(result != System.Windows.Forms.DialogResult.OK) {
         return;
       }
 
@@ -163,7 +165,9 @@ namespace Application.Controllers
       }
 
       var form = new Forms.GateEditForm(dt);
-      if(form.ShowDialog() != System.Windows.Forms.DialogResult.OK) {
+      var result = form.ShowDialog();
+      form.Dispose();
+      if(result != System.Windows.Forms.DialogResult.OK) {
         // On cancel the existing gate, or null for a new one, is returned unchanged.
         return gate;
       }
@@ -188,7 +192,9 @@ namespace Application.Controllers
     public void OpenLinkEditor()
     {
       var form = new Forms.LinkEditForm(ContGateLink.Instance.LinkInfos);
-      if(form.ShowDialog() != System.Windows.Forms.DialogResult.OK) {
+      var result = form.ShowDialog();
+      form.Dispose();
+      if(result != System.Windows.Forms.DialogResult.OK) {
         return;
       }
 
@@ -206,7 +212,9 @@ namespace Application.Controllers
 
         //形式が決定できなかった場合はダイアログ表示
         var form = new Forms.SelectFormatForm(fformats_dragdrop_);
-        if(form.ShowDialog() != System.Windows.Forms.DialogResult.OK) {
+        var result = form.ShowDialog();
+        form.Dispose();
+        if(result != System.Windows.Forms.DialogResult.OK) {
           return;
         }
 

@@ -79,7 +79,7 @@ namespace Application.Controllers
 
     /// <summary>
     /// Returns up to num distinct commands, newest first; a negative num means no limit. A repeat
-    /// is moved to the end of the list instead of added twice.
+    /// keeps the place of its newest use instead of being added twice.
     /// </summary>
     public IEnumerable<string> GetRecentCommands(int num)
     {
@@ -93,8 +93,9 @@ namespace Application.Controllers
           break;
         }
 
-        list.Remove(v);
-        list.Add(v);
+        if(!list.Contains(v)) {
+          list.Add(v);
+        }
       }
 
       return list;

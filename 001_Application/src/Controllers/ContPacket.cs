@@ -290,15 +290,21 @@ namespace Application.Controllers
 
 		private void OpenLogTask ( IEnumerable<string> paths, PacketLogFormat format, PacketLoadForm form )
 		{
-			foreach (var path in paths)
+			// The dialog is closed even when a file fails; EndInvoke then rethrows the error.
+			try
 			{
-				// Each file is loaded into packets_ as it stands at that moment, after the clear
-				// above.
-				using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
-					format.LoadPackets(fs, packets_, form);
+				foreach (var path in paths)
+				{
+					// Each file is loaded into packets_ as it stands at that moment, after the clear
+					// above.
+					using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+						format.LoadPackets(fs, packets_, form);
+				}
 			}
-
-			form.Complete();
+			finally
+			{
+				form.Complete();
+			}
 		}
 
 
@@ -332,11 +338,17 @@ namespace Application.Controllers
 
 		private void SaveLogTask ( string path, PacketLogFormat format, PacketSaveForm form )
 		{
-			// FileMode.Create overwrites an existing file.
-			using (var fs = new FileStream(path, FileMode.Create))
-				format.SavePackets(fs, packets_, form);
-
-			form.Complete();
+			// FileMode.Create overwrites an existing file. The dialog is closed even when the
+			// write fails; EndInvoke then rethrows the error.
+			try
+			{
+				using (var fs = new FileStream(path, FileMode.Create))
+					format.SavePackets(fs, packets_, form);
+			}
+			finally
+			{
+				form.Complete();
+			}
 		}
 	}
 }

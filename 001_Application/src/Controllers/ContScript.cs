@@ -110,7 +110,7 @@ namespace Application.Controllers
 			if (!File.Exists(path))
 				return;
 
-			using (var fs = new FileStream(path, FileMode.Open))
+			using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
 				Execute(fs, type);
 		}
 

@@ -23,7 +23,7 @@ namespace Application.Controls
         MdGate gate_;
 
         /// <summary>
-        /// These GDI objects are created per button and are not disposed in OnDisposed.
+        /// These GDI objects are created per button and disposed in OnDisposed.
         /// </summary>
         readonly Font DRAW_FONT = new Font("Courier New", 9);
         readonly Brush DRAW_BRUSH_EXIST = new SolidBrush(Color.Black);
@@ -45,7 +45,8 @@ namespace Application.Controls
             mouse_timer_.Interval = MOUSE_HOLD_TIME;
             mouse_timer_.Tick += OnMouseHold;
 
-            // The shared instance keeps a reference to this button through these handlers.
+            // The shared instance keeps a reference to this button through these handlers until
+            // OnDisposed removes them.
             ContGate.Instance.Updated += OnGateUpdate;
             ContGate.Instance.Destroyed += OnGateDestroy;
 
@@ -62,7 +63,14 @@ namespace Application.Controls
 
         void OnDisposed(object sender, EventArgs e)
         {
+            ContGate.Instance.Updated -= OnGateUpdate;
+            ContGate.Instance.Destroyed -= OnGateDestroy;
+
             mouse_timer_.Dispose();
+            tooltip_.Dispose();
+            DRAW_FONT.Dispose();
+            DRAW_BRUSH_EXIST.Dispose();
+            DRAW_BRUSH_EMPTY.Dispose();
         }
 
 
@@ -110,6 +118,7 @@ namespace Application.Controls
                 // Drawn only when gate_ is set, since LoadStatusImage returns null for no gate.
                 e.Graphics.DrawImage(image, img_rect);
                 e.Graphics.DrawString(text, DRAW_FONT, DRAW_BRUSH_EXIST, str_rect, alignment);
+                alignment.Dispose();
             }
             else
             {
@@ -120,6 +129,7 @@ namespace Application.Controls
 
                 // The empty state draws centred gray text and no icon.
                 e.Graphics.DrawString(text, DRAW_FONT, DRAW_BRUSH_EMPTY, ClientRectangle, alignment);
+                alignment.Dispose();
             }
         }
 
@@ -233,8 +243,7 @@ namespace Application.Controls
             }
             else
             {
-                // Assigned directly without GateUpdate, so the tooltip is not refreshed here.
-                gate_ = ContChrome.Instance.OpenGateEditor(null);
+                GateUpdate(ContChrome.Instance.OpenGateEditor(null));
             }
 
             Invalidate();

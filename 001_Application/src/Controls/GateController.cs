@@ -37,7 +37,7 @@ namespace Application.Controls
             mouse_timer_.Interval = MOUSE_HOLD_TIME;
             mouse_timer_.Tick += OnMouseHold;
 
-            // These are handlers on a shared instance, and they are never removed in OnDisposed.
+            // These are handlers on a shared instance, and OnDisposed removes them.
             ContGate.Instance.Updated += OnGateUpdate;
             ContGate.Instance.Destroyed += OnGateDestroy;
 
@@ -57,6 +57,9 @@ namespace Application.Controls
 
         void OnDisposed(object sender, EventArgs e)
         {
+            ContGate.Instance.Updated -= OnGateUpdate;
+            ContGate.Instance.Destroyed -= OnGateDestroy;
+
             mouse_timer_.Dispose();
         }
 
@@ -220,6 +223,7 @@ namespace Application.Controls
 
             // Image is null when no gate is bound, so the empty state shows text only.
             Image = LoadStatusImage(gate_);
+            ToolTipText = LoadToolTipText(gate_);
         }
 
         Image LoadStatusImage(MdGate gate)

@@ -115,11 +115,14 @@ namespace Application.Forms
             }
             // e.ForeColor already reflects selection, so selected rows get the highlight text
             // colour.
-            e.Graphics.DrawString( // テキストを描画
-                format.ToString(),
-                e.Font,
-                new SolidBrush(e.ForeColor),
-                text_pos);
+            using (var brush = new SolidBrush(e.ForeColor))
+            {
+                e.Graphics.DrawString( // テキストを描画
+                    format.ToString(),
+                    e.Font,
+                    brush,
+                    text_pos);
+            }
             e.DrawFocusRectangle(); // フォーカス枠を描画.
 
             // The border lines are drawn last so they sit over the background on every row.
@@ -150,6 +153,10 @@ namespace Application.Forms
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                this.DRAWOBJ_PEN_BORDER.Dispose();
             }
             base.Dispose(disposing);
         }

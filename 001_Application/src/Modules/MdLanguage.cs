@@ -159,7 +159,7 @@ namespace Application.Modules
             // The file name without its extension is the fallback when the root has no name
             // attribute. A null path or a missing file gives "".
             string name    = Path.GetFileNameWithoutExtension(path);
-            using (var stream = new FileStream(path, FileMode.Open))
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 var settings = new XmlReaderSettings();
                 settings.IgnoreWhitespace = true;
@@ -207,7 +207,7 @@ namespace Application.Modules
                 return;
             }
 
-            using (var stream = new FileStream(path, FileMode.Open))
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 LoadDataXml(stream, language);
             }

@@ -145,19 +145,32 @@ namespace Application.Modules
                 return;
             }
 
-            // On a mismatch the match restarts, at 1 if the byte equals the first pattern byte.
-            // Example: pattern 01 02 over bytes 01 01 02 gives positions 1, 1, 2, which is a hit.
+            // On a mismatch the match goes on from the longest start of the pattern that the
+            // bytes seen end with. Example: pattern 01 01 02 over bytes 01 01 01 02 gives
+            // positions 1, 2, 2, 3, which is a hit.
             if (this.trigger_data_chkptn_[this.trigger_data_chkpos_] == data)
             {
                 this.trigger_data_chkpos_ += 1;
             }
-            else if (this.trigger_data_chkptn_[0] == data)
-            {
-                this.trigger_data_chkpos_ = 1;
-            }
             else
             {
-                this.trigger_data_chkpos_ = 0;
+                var ptn = this.trigger_data_chkptn_;
+                int pos = this.trigger_data_chkpos_;
+                int len = pos;
+                for (; len > 0; len--)
+                {
+                    // ptn[0..len) must equal ptn[pos-len+1..pos) followed by this byte.
+                    int i = 0;
+                    while (i < len - 1 && ptn[i] == ptn[pos - len + 1 + i])
+                    {
+                        i++;
+                    }
+                    if (i == len - 1 && ptn[len - 1] == data)
+                    {
+                        break;
+                    }
+                }
+                this.trigger_data_chkpos_ = len;
             }
         }
 

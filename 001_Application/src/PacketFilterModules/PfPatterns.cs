@@ -101,13 +101,14 @@ namespace Application.PacketFilterModules
             /// <param name="value">値</param>
             protected override bool OnSetupValue(string value)
             {
-                // TryParse sets value_ to 0 when parsing fails, so a rejected value still replaces
-                // the previous one.
-                if (!int.TryParse(value, out this.value_))
+                // A rejected value leaves the previous one in place.
+                int length;
+                if (!int.TryParse(value, out length))
                 {
                     return false;
                 }
 
+                this.value_ = length;
                 return true;
             }
 

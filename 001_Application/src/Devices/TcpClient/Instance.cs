@@ -149,6 +149,7 @@ namespace Application.Devices.TcpClient
             bool flag = true;
             if (iar_send_ != null && iar_send_.IsCompleted)
             {
+                client_.Client.EndSend(iar_send_);
                 iar_send_ = null;
             }
             if (iar_send_ == null && SendBusy)
@@ -175,8 +176,8 @@ namespace Application.Devices.TcpClient
             bool flag = true;
             if (iar_recv_ != null && iar_recv_.IsCompleted)
             {
-                // The whole buffer is pushed even if the receive got fewer bytes than were
-                // available.
+                // Only the bytes that the receive got are pushed.
+                Array.Resize(ref recv_buffer_, client_.Client.EndReceive(iar_recv_));
                 RecvDataPush(recv_buffer_, remote_text_, local_text_);
                 recv_buffer_ = null;
                 iar_recv_ = null;

@@ -86,11 +86,16 @@ namespace Application.Devices.TcpServer
                     clients_.Add(new ClientInfo(this, client));
                 }
             }
-            // Dead clients are dropped before sending so no write targets a closed peer; each one
-            // posts a disconnect message.
+            // Dead clients are closed and dropped before sending so no write targets a closed peer;
+            // each one posts a disconnect message.
             clients_.RemoveAll( (ClientInfo client) =>
                 {
-                    return client.ConnectPoll(this) == false;
+                    bool dead = client.ConnectPoll(this) == false;
+                    if (dead)
+                    {
+                        client.Dispose();
+                    }
+                    return dead;
                 }
             );
             if (SendBusy)
@@ -192,6 +197,7 @@ namespace Application.Devices.TcpServer
                 bool flag = false;
                 if (iar_recv_ != null && iar_recv_.IsCompleted)
                 {
+                    Array.Resize(ref recv_buffer_, client_.GetStream().EndRead(iar_recv_));
                     instance.RecvDataPush(recv_buffer_, remote_text_, local_text_);
                     recv_buffer_ = null;
                     iar_recv_ = null;

@@ -14,6 +14,7 @@ namespace Application.Devices.Udp
     {
         private UdpClient client_;
         private IAsyncResult iar_send_;
+        private IPEndPoint remote_ep_;
         private string local_text_;
         private string remote_text_;
 
@@ -46,7 +47,9 @@ namespace Application.Devices.Udp
             }
 
             // Unicast fixes the remote endpoint through Connect, which the later send and the
-            // remote text rely on; multicast joins no group here.
+            // remote text rely on; broadcast sends to the broadcast address and multicast to the
+            // remote name, and it joins no group here.
+            remote_ep_ = null;
             switch (devp.CastMode)
             {
                 case CastMode.UniCast:
@@ -54,8 +57,10 @@ namespace Application.Devices.Udp
                     break;
                 case CastMode.BroadCast:
                     client_.EnableBroadcast = true;
+                    remote_ep_ = new IPEndPoint(IPAddress.Broadcast, devp.RemotePortNo);
                     break;
                 case CastMode.MultiCast:
+                    remote_ep_ = new IPEndPoint(IPAddress.Parse(devp.RemoteName), devp.RemotePortNo);
                     break;
             }
         }
@@ -124,6 +129,7 @@ namespace Application.Devices.Udp
 
             if (iar_send_ != null && iar_send_.IsCompleted)
             {
+                client_.EndSend(iar_send_);
                 iar_send_ = null;
             }
             if (iar_send_ == null && SendBusy)
@@ -131,7 +137,10 @@ namespace Application.Devices.Udp
                 var src = SendDataPop(local_text_, remote_text_, true);
                 if (src != null)
                 {
-                    iar_send_ = client_.BeginSend(src, src.Length, null, null);
+                    // Only unicast is connected; broadcast and multicast name the endpoint.
+                    iar_send_ = (remote_ep_ == null)
+                        ? client_.BeginSend(src, src.Length, null, null)
+                        : client_.BeginSend(src, src.Length, remote_ep_, null, null);
                 }
             }
             else

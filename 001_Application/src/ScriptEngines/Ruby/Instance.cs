@@ -24,16 +24,18 @@ namespace Application.ScriptEngines.Ruby
       IronRuby.Ruby.CreateRuntime();
       var engine = IronRuby.Ruby.CreateEngine();
       var scope = engine.CreateScope();
-      scope.SetVariable("api", new API(control_));
+      var api = new API(control_);
+      scope.SetVariable("api", api);
 
       var source = engine.CreateScriptSourceFromString(this.Source);
 
-      // Any script error is swallowed so Execute still returns and EndState is set.
+      // A script error ends the run and its message is printed, so Execute still returns and
+      // EndState is set.
       try {
         source.Execute(scope);
       }
-      catch(Exception) {
-        //何らかの例外が発生した場合はここにくる想定
+      catch(Exception e) {
+        api.print(e.Message);
       }
     }
   }

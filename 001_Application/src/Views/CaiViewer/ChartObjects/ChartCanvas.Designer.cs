@@ -45,6 +45,7 @@ namespace Application.Views.CaiViewer.ChartObjects
             this.VScroll_Canvas.Name = "VScroll_Canvas";
             this.VScroll_Canvas.Size = new System.Drawing.Size(20, 301);
             this.VScroll_Canvas.TabIndex = 0;
+            this.VScroll_Canvas.Scroll += new System.Windows.Forms.ScrollEventHandler(this.VScroll_Canvas_Scroll);
             // 
             // HScroll_Canvas
             // 

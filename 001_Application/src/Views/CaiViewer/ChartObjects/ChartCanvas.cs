@@ -105,13 +105,14 @@ namespace Application.Views.CaiViewer.ChartObjects
                 return;
 
             // 表示範囲の時刻を計算
-            long time_start = this.objtime_top_ + this.HScroll_Canvas.Value * HSCROLL_RESOLUTION;
+            // The scroll range is scaled, so the value is scaled back to time.
+            long time_start = this.objtime_top_ + (long)(this.HScroll_Canvas.Value * HSCROLL_RESOLUTION / this.scale_now_);
             // The visible width is divided by the scale so zooming in shows less time; at 900 px
             // and scale 1.5, 600 units fit.
             long time_end = time_start + (long)(this.ClientSize.Width / this.scale_now_);
 
-            // チャートライン毎に原点をずらして描画
-            var origin = new Point(0, 100);
+            // チャートライン毎に原点をずらして描画 (縦スクロール値の分だけ上へ)
+            var origin = new Point(0, 100 - this.VScroll_Canvas.Value * CHART_HEIGHT_STEP);
             foreach (var chart in this.charts_)
             {
                 // The transform is reset for every line so translations do not add up across
@@ -135,17 +136,18 @@ namespace Application.Views.CaiViewer.ChartObjects
             if (this.charts_.Count() == 0)
                 return 0;
 
-            // Starts at MaxValue so any real time replaces it; the empty case returns 0 before
-            // this.
+            // Starts at MaxValue so any real time replaces it; with no objects at all it gives 0.
             long time_min = long.MaxValue;
             long time;
             foreach (var chart in this.charts_)
             {
                 time = chart.GetFirstObjectTime();
-                // A line with no objects reports 0, which becomes the minimum.
+                // A line with no objects reports 0, and it is skipped.
+                if (time == 0)
+                    continue;
                 time_min = time < time_min ? time : time_min;
             }
-            return time_min;
+            return time_min == long.MaxValue ? 0 : time_min;
         }
 
         /// <summary>
@@ -187,6 +189,11 @@ namespace Application.Views.CaiViewer.ChartObjects
         }
 
         private void HScroll_Canvas_Scroll(object sender, ScrollEventArgs e)
+        {
+            this.PBox_Canvas.Invalidate();
+        }
+
+        private void VScroll_Canvas_Scroll(object sender, ScrollEventArgs e)
         {
             this.PBox_Canvas.Invalidate();
         }

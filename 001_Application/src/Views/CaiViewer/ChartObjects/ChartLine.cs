@@ -92,7 +92,7 @@ namespace Application.Views.CaiViewer.ChartObjects
             if (this.obj_top_ == null)
                 return 0;
 
-            // An empty line reports time 0, which ChartCanvas then treats as a real time.
+            // An empty line reports time 0, which ChartCanvas skips.
             return this.obj_top_.BaseTime;
         }
 
@@ -144,10 +144,9 @@ namespace Application.Views.CaiViewer.ChartObjects
         /// <param name="time_end"></param>
         private void DrawForward(Graphics graphics, long time_start, long time_end)
         {
-            // A new pen is created on every draw and never disposed.
-            var pen = new Pen(Color.Black, 3);
             // The axis spans the visible time range at y = 0 of the translated origin.
-            graphics.DrawLine(pen, 0, 0, (int)(time_end - time_start), 0);
+            using (var pen = new Pen(Color.Black, 3))
+                graphics.DrawLine(pen, 0, 0, (int)(time_end - time_start), 0);
         }
     }
 }

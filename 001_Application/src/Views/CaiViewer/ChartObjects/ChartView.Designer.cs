@@ -22,6 +22,10 @@ namespace Application.Views.CaiViewer.ChartObjects
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                GOBJ_BASELINE.Dispose();
+            }
             base.Dispose(disposing);
         }
 

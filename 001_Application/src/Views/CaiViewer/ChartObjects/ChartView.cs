@@ -83,10 +83,11 @@ namespace Application.Views.CaiViewer.ChartObjects
         /// </summary>
         public void Reset()
         {
-            // Reset replaces the parser and groups but leaves obj_top_ and obj_last_ set, so start
-            // and end times and the early return in Draw still use the old objects.
+            // The first and last objects go too, so start and end times and Draw see no objects.
             this.parser_ = new PacketParser();
             this.objects_ = new Dictionary<ObjectType, ChartGroup>();
+            this.obj_top_ = null;
+            this.obj_last_ = null;
         }
 
         public void Parse(PacketObject packet)

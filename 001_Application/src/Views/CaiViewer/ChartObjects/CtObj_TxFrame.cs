@@ -75,9 +75,7 @@ namespace Application.Views.CaiViewer.ChartObjects
             // The rectangle sits above the axis: y runs from -40 to 0 and its width equals the
             // frame duration.
             var rect = new Rectangle(0, -1 * DRAW_OBJECT_HEIGHT, this.GetProcessTime(), DRAW_OBJECT_HEIGHT);
-            // Tx boxes are shifted right by their duration plus 30, so they do not line up with Rx
-            // boxes at the same time.
-            rect.Offset(time_offset + this.GetProcessTime() + 30, 0);
+            rect.Offset(time_offset, 0);
 
             // 背景内容をピンク色で塗りつぶし、罫線で囲みます
             graphics.FillRectangle(Brushes.Pink, rect);
