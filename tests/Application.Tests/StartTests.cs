@@ -141,7 +141,7 @@ namespace Application.Tests
         [Fact]
         public void SecondStartExitsAndLeavesTheFirstRunning()
         {
-            var exe = Path.Combine(Path.GetDirectoryName(typeof(StartTests).Assembly.Location), "../../../../../001_Application/bin/Debug/net48/Application.exe");
+            var exe = Path.Combine(Path.GetDirectoryName(typeof(StartTests).Assembly.Location), "../../../../../Application/bin/Debug/net48/Application.exe");
             var start = new ProcessStartInfo("mono", "\"" + Path.GetFullPath(exe) + "\"") { UseShellExecute = false };
             var first = Process.Start(start);
             Process second = null;
