@@ -103,9 +103,6 @@ namespace SDK.Controlls
 
 		private void ScrollBarReset()
 		{
-			Rectangle r1 = this.ClientRectangle;
-			Single hei = font_system_.GetHeight();
-
 			Int32 max = 0;
 			if (data_ != null) {
 				// One scroll step per 16-byte row; 40 bytes give a last row 2, rows starting at 0,
@@ -201,8 +198,6 @@ namespace SDK.Controlls
 			StringBuilder s1 = new StringBuilder(data_.Length  + 1);
 
 			for (Int32 i = addr_top; i < addr_end; i += 16) {
-				Int32 endpos = Math.Min(16, addr_end - i);
-
 				for (Int32 j = 0; j < Math.Min(16, addr_end - i); j++) {
 					// Each byte maps straight to the character with the same code; control
 					// characters show as spaces.

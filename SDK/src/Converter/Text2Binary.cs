@@ -132,7 +132,7 @@ namespace SDK.Converter
 			}
 
 			// lengthを 妥当な値に設定
-			length = Math.Min((Int32)data.Length - offset, length);
+			length = Math.Min(data.Length - offset, length);
 
 			StringBuilder text = new StringBuilder(length * "FF ".Length);
 
@@ -161,13 +161,13 @@ namespace SDK.Converter
 
 			StringBuilder text = new StringBuilder(data.Count() * "FF ".Length);
 
-			Boolean first = false;
+			Boolean appended = false;
 			foreach (Byte b in data) {
-				if (first) {
+				if (appended) {
 					text.Append(' ');
 				}
 				else {
-					first = true;
+					appended = true;
 				}
 				text.Append(b.ToString("X2"));
 			}
