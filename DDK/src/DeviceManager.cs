@@ -22,7 +22,7 @@ namespace DDK
         {
             this.dispose_req_ = true;
             this.drivers_.ForEach((driver) => driver.Dispose());
-            this.Procedure();
+            this.RemoveDisposedDrivers();
         }
 
         public DeviceDriver[] Drivers
@@ -36,11 +36,11 @@ namespace DDK
             }
         }
 
-        private void Procedure()
+        private void RemoveDisposedDrivers()
         {
             lock (this.drivers_)
             {
-                this.drivers_.RemoveAll((driver) => driver.IsDisposed == true);
+                this.drivers_.RemoveAll((driver) => driver.IsDisposed);
             }
         }
 

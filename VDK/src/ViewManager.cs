@@ -22,14 +22,14 @@ namespace VDK
             this.dispose_req_ = true;
             // Marks every driver first so the sweep below empties the list.
             this.drivers_.ForEach((driver) => driver.Dispose());
-            this.Procedure();
+            this.RemoveDisposedDrivers();
         }
 
         public bool IsDispose
         {
             get
             {
-                this.Procedure();
+                this.RemoveDisposedDrivers();
                 // True once disposal was requested and the sweep has dropped every driver.
                 return this.dispose_req_ && this.drivers_.Count == 0;
             }
@@ -39,27 +39,18 @@ namespace VDK
         {
             get
             {
-                bool lockTaken = false;
-                try
+                // Other members read and write the list without this lock, so the copy is only
+                // consistent against other callers of this property.
+                lock (this.drivers_)
                 {
-                    // Other members read and write the list without this lock, so the copy is only
-                    // consistent against other callers of this property.
-                    System.Threading.Monitor.Enter(this.drivers_, ref lockTaken);
                     return this.drivers_.ToArray();
-                }
-                finally
-                {
-                    if (lockTaken)
-                    {
-                        System.Threading.Monitor.Exit(this.drivers_);
-                    }
                 }
             }
         }
 
-        private void Procedure()
+        private void RemoveDisposedDrivers()
         {
-            this.drivers_.RemoveAll((driver) => driver.IsDisposed == true);
+            this.drivers_.RemoveAll((driver) => driver.IsDisposed);
         }
 
         internal void InstallDriver(ViewDriver viewd)
