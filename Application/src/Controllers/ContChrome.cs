@@ -125,7 +125,7 @@ namespace Application.Controllers
       // changes, not only the language.
       if(option.Language != ContProfile.Instance.AppOption.Language) {
 
-        if(MessageBox_Confirm(ContLocale.Instance.Language.MsgText_Confirm_Restart) == true) {
+        if(MessageBox_Confirm(ContLocale.Instance.Language.MsgText_Confirm_Restart)) {
           restart_required = true;
         }
         else {
@@ -136,7 +136,7 @@ namespace Application.Controllers
       // Options are stored before restarting so the new language is used after restart.
       ContProfile.Instance.AppOption = option;
 
-      if(restart_required == true) {
+      if(restart_required) {
         Program.Restart();
       }
     }
@@ -252,7 +252,7 @@ namespace Application.Controllers
       // Saves silently only to a previously saved path that still exists; otherwise asks for a
       // path.
       if(last_file_save_path_ != null
-      && System.IO.File.Exists(last_file_save_path_) == true)
+      && System.IO.File.Exists(last_file_save_path_))
       {
         FileSave(last_file_save_path_);
         return;

@@ -59,7 +59,7 @@ namespace Application.Controllers
         cmdi.Exec();
       });
       // Instances that finished during this poll are dropped after all have run.
-      cmdi_list_.RemoveAll(cmdi => (cmdi.Running != true));
+      cmdi_list_.RemoveAll(cmdi => !cmdi.Running);
     }
 
     public bool StopState

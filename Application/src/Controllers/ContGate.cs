@@ -37,12 +37,12 @@ namespace Application.Controllers
 		/// <summary>
 		/// ゲートが破棄された際に発生します
 		/// </summary>
-	    public event CreatedEventHandler	Destroyed = ( Modules.MdGate gate ) => {};
+	    public event DestroyedEventHandler	Destroyed = ( Modules.MdGate gate ) => {};
 
 		/// <summary>
 		/// ゲートが更新された際に発生します
 		/// </summary>
-	    public event CreatedEventHandler	Updated = ( Modules.MdGate gate ) => {};
+	    public event UpdatedEventHandler	Updated = ( Modules.MdGate gate ) => {};
 
 
 		//--------------------------------------------------------------------------

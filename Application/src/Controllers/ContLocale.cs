@@ -91,8 +91,7 @@ namespace Application.Controllers
 		{
 			// If the configured language has no module, module_ becomes null and language_ keeps
 			// whatever it held before.
-			var module = langlist_.Find(lang => lang.DataName == SDK.General.Singleton<ContProfile>.Instance.AppOption.Language);
-			module_ = module;
+			module_ = langlist_.Find(lang => lang.DataName == SDK.General.Singleton<ContProfile>.Instance.AppOption.Language);
 
 			if (module_ != null)
 				module_.LoadData(language_);

@@ -329,7 +329,7 @@ namespace Application.Forms
         public void TitleUpdate()
         {
             StringBuilder title = new StringBuilder();
-            title.Append(string.Format("GateDebugger"));
+            title.Append("GateDebugger");
 
             // スクリプト状態の確認
             if (ContScript.Instance.ScriptRunning)
