@@ -68,13 +68,13 @@ namespace Application.FileFormats
         /// </summary>
         public static string GetFileDialogFilter(IEnumerable<FileFormat> formats)
         {
-            var s = new StringBuilder();
-            foreach (var it in formats.Select((v, n) => new { v, n }))
+            var filter = new StringBuilder();
+            foreach (var it in formats.Select((format, index) => new { format, index }))
             {
-                if (it.n > 0) { s.Append('|'); }
-                s.Append(it.v.GetFileDialogFilter());
+                if (it.index > 0) { filter.Append('|'); }
+                filter.Append(it.format.GetFileDialogFilter());
             }
-            return s.ToString();
+            return filter.ToString();
         }
         public virtual string GetFileDialogFilter()
         {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using SDK.General;
 using DDK;
-using DTC = Application.Interface;
 using Ctrl = Application.Controllers;
 using Util = SDK.General;
 
@@ -53,7 +52,7 @@ namespace Application.Modules
       get {
         bool ret = false;
 
-        if(dispose_req_ == true) {
+        if(dispose_req_) {
           ret = true;
 
           if(devi_ != null) {
@@ -208,7 +207,7 @@ namespace Application.Modules
 
         // Blocks the caller until the device reports disposal, so devi_ is never cleared while it
         // is still shutting down.
-        while(devi_.IsDisposed != true) {
+        while(!devi_.IsDisposed) {
           System.Threading.Thread.Sleep(1);
         }
         devi_ = null;
@@ -240,7 +239,7 @@ namespace Application.Modules
 
     public void Exec()
     {
-      if(dispose_req_ == true) {
+      if(dispose_req_) {
         //何もしない
         return;
       }

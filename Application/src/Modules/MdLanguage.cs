@@ -105,7 +105,7 @@ namespace Application.Modules
                 // The root element carries the display name in its name attribute, and LoadName
                 // reads it back from there.
                 writer.WriteStartElement(XML_TAG);
-                writer.WriteStartAttribute("name");
+                writer.WriteStartAttribute(XML_NAME);
                 writer.WriteValue(name);
                 writer.WriteEndAttribute();
 
@@ -172,7 +172,7 @@ namespace Application.Modules
                     {
                         if (reader.Name == XML_TAG)
                         {
-                            if (reader.MoveToAttribute("name"))
+                            if (reader.MoveToAttribute(XML_NAME))
                             {
                                 name = reader.Value;
                             }

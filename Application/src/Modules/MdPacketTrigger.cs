@@ -118,8 +118,7 @@ namespace Application.Modules
             // An empty pattern skips this block and hits at once.
             if (this.trigger_data_chkptn_ != null && this.trigger_data_chkpos_ < this.trigger_data_chkptn_.Length)
             {
-                var databytes = packet.BinData;
-                foreach (var b in databytes)
+                foreach (var b in packet.BinData)
                 {
                     this.DataPatternCheck(b);
                 }

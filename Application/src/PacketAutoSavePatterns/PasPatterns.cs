@@ -50,7 +50,7 @@ namespace Application.PacketAutoSavePatterns
             // directly with a mode value.
             if (obj is PacketAutoSaveMode)
             {
-                return (((PacketAutoSaveMode)obj) == this.GetMode());
+                return ((PacketAutoSaveMode)obj == this.GetMode());
             }
             else
             {
