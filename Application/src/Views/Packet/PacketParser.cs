@@ -103,13 +103,13 @@ namespace Application.Views.Packet
 			{
 				// The new packet takes its time, direction and endpoints from the input packet
 				// that completed the delimiter, not the one that started it.
-				var buffer = new BinaryPacket(packet.Owner, packet.Direction, packet.Time, packet.SouceInfo, packet.DestInfo, buffer_);
+				var split_packet = new BinaryPacket(packet.Owner, packet.Direction, packet.Time, packet.SouceInfo, packet.DestInfo, buffer_);
 				// A new queue is made, not cleared, because the emitted packet was built from the
 				// old one.
 				buffer_ = new Queue<byte>();
 				dm_code_chkpos_ = 0;
 
-				return buffer;
+				return split_packet;
 			}
 		}
 	}

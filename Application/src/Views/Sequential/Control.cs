@@ -101,14 +101,14 @@ namespace Application.Views.Sequential
 		/// </remarks>
 		private void CBox_ViewMode_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			var i = this.CBox_ViewMode.SelectedItem as DataViewModeItem;
+			var item = this.CBox_ViewMode.SelectedItem as DataViewModeItem;
 
-			if (i == null)
+			if (item == null)
 			{
 				return;
 			}
 
-			this.GetProperty<Property>().DataViewMode = i.Mode;
+			this.GetProperty<Property>().DataViewMode = item.Mode;
 		}
 
 

@@ -55,15 +55,15 @@ namespace Application.Views.CaiViewer.ChartObjects
             else
             {
                 // 前パケットとID情報が異なる場合、その間の時間を詰める。
-                int TickDiff = this.TickDiff(prevobj);
+                int tick_diff = this.TickDiff(prevobj);
                 // The stack time drops by the tick gap but not below zero; e.g. stack 160 and gap
                 // 50 leave 110.
-                stack_time -= stack_time > TickDiff ? TickDiff : stack_time;
+                stack_time -= stack_time > tick_diff ? tick_diff : stack_time;
 
                 // 重複し始めたところから前回描画開始時刻+処理時間を格納
                 // そうでないところから前回描画開始時刻+差分を格納する。
                 this.chain_time_
-                    = prevobj.ChainTime + ((stack_time > 0) ? prevobj.GetProcessTime() : TickDiff);
+                    = prevobj.ChainTime + ((stack_time > 0) ? prevobj.GetProcessTime() : tick_diff);
             }
 
             // 積み重ね時間が0ms=描画していない時間ならば、既定積み重ね時間を代入する。
