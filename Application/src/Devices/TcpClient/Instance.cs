@@ -113,11 +113,7 @@ namespace Application.Devices.TcpClient
             if (ConnectPoll())
             {
                 // Short-circuit: a receive is not started on a poll that began a send.
-                if (SendPoll() || RecvPoll())
-                {
-                    // do nothing.
-                }
-                else
+                if (!(SendPoll() || RecvPoll()))
                 {
                     System.Threading.Thread.Sleep(1);
                 }
@@ -146,7 +142,7 @@ namespace Application.Devices.TcpClient
         /// </summary>
         private bool SendPoll()
         {
-            bool flag = true;
+            bool busy = true;
             if (iar_send_ != null && iar_send_.IsCompleted)
             {
                 client_.Client.EndSend(iar_send_);
@@ -162,9 +158,9 @@ namespace Application.Devices.TcpClient
             }
             else
             {
-                flag = false;
+                busy = false;
             }
-            return flag;
+            return busy;
         }
 
         /// <summary>
@@ -173,7 +169,7 @@ namespace Application.Devices.TcpClient
         /// </summary>
         private bool RecvPoll()
         {
-            bool flag = true;
+            bool busy = true;
             if (iar_recv_ != null && iar_recv_.IsCompleted)
             {
                 // Only the bytes that the receive got are pushed.
@@ -193,9 +189,9 @@ namespace Application.Devices.TcpClient
             }
             else
             {
-                flag = false;
+                busy = false;
             }
-            return flag;
+            return busy;
         }
     }
 }

@@ -75,8 +75,8 @@ namespace Application.Devices.TcpServer
         /// </summary>
         protected override void OnPoll()
         {
-            bool c_flag = false;  // conditional flag of send-status.
-            bool d_flag = false;  // conditional flag of recv-status.
+            bool send_idle = false;  // conditional flag of send-status.
+            bool recv_idle = false;  // conditional flag of recv-status.
 
             if (listener_.Pending())
             {
@@ -90,7 +90,7 @@ namespace Application.Devices.TcpServer
             // each one posts a disconnect message.
             clients_.RemoveAll( (ClientInfo client) =>
                 {
-                    bool dead = client.ConnectPoll(this) == false;
+                    bool dead = !client.ConnectPoll(this);
                     if (dead)
                     {
                         client.Dispose();
@@ -112,7 +112,7 @@ namespace Application.Devices.TcpServer
             }
             else
             {
-                c_flag = true;
+                send_idle = true;
             }
             // TrueForAll stops at the first client that starts a receive, so later clients wait
             // for the next poll.
@@ -122,12 +122,12 @@ namespace Application.Devices.TcpServer
                 }
             ) )
             {
-                d_flag = true;
+                recv_idle = true;
             }
 
-            if (c_flag)
+            if (send_idle)
             {
-                if (d_flag)
+                if (recv_idle)
                 {
                     System.Threading.Thread.Sleep(1);
                 }
@@ -194,7 +194,7 @@ namespace Application.Devices.TcpServer
             /// </summary>
             public bool RecvPoll(Instance instance)
             {
-                bool flag = false;
+                bool idle = false;
                 if (iar_recv_ != null && iar_recv_.IsCompleted)
                 {
                     Array.Resize(ref recv_buffer_, client_.GetStream().EndRead(iar_recv_));
@@ -214,9 +214,9 @@ namespace Application.Devices.TcpServer
                 }
                 else
                 {
-                    flag = true;
+                    idle = true;
                 }
-                return flag;
+                return idle;
             }
         }
     }

@@ -124,8 +124,8 @@ namespace Application.Devices.Udp
 
         protected override void OnPoll()
         {
-            bool c_flag = false;  // conditional flag of send-status.
-            bool d_flag = false;  // conditional flag of recv-status.
+            bool send_idle = false;  // conditional flag of send-status.
+            bool recv_idle = false;  // conditional flag of recv-status.
 
             if (iar_send_ != null && iar_send_.IsCompleted)
             {
@@ -145,7 +145,7 @@ namespace Application.Devices.Udp
             }
             else
             {
-                c_flag = true;
+                send_idle = true;
             }
             // Receive blocks, so it is called only when data is already waiting; each call reads
             // one datagram, and the sender address becomes its source text.
@@ -154,18 +154,18 @@ namespace Application.Devices.Udp
                 int max_size = client_.Available;
                 if (max_size > 0)
                 {
-                    var IPAny = new IPEndPoint(IPAddress.Any, 0);
-                    var dst = client_.Receive(ref IPAny);
-                    RecvDataPush(dst, IPAny.ToString(), local_text_);
+                    var sender_ep = new IPEndPoint(IPAddress.Any, 0);
+                    var dst = client_.Receive(ref sender_ep);
+                    RecvDataPush(dst, sender_ep.ToString(), local_text_);
                 }
             }
             else
             {
-                d_flag = true;
+                recv_idle = true;
             }
-            if (c_flag)
+            if (send_idle)
             {
-                if (d_flag)
+                if (recv_idle)
                 {
                     System.Threading.Thread.Sleep(1);
                 }

@@ -22,7 +22,7 @@ namespace Application.ScriptEngines.Ruby
 
       public void print(string text)
       {
-        if(control_.InvokeRequired == true) {
+        if(control_.InvokeRequired) {
           control_.Invoke(new Delegate_print(this.print), text);
           return;
         }
@@ -32,7 +32,7 @@ namespace Application.ScriptEngines.Ruby
 
       public string target()
       {
-        if(control_.InvokeRequired == true) {
+        if(control_.InvokeRequired) {
           return control_.Invoke(new Delegate_target(this.target)) as string;
         }
 
@@ -41,7 +41,7 @@ namespace Application.ScriptEngines.Ruby
 
       public void send(string target, string command)
       {
-        if(control_.InvokeRequired == true) {
+        if(control_.InvokeRequired) {
           control_.Invoke(new Delegate_send(this.send), target, command);
           return;
         }
@@ -86,7 +86,7 @@ namespace Application.ScriptEngines.Ruby
           // blocks the script, not the UI.
           while(sw.ElapsedMilliseconds < timeout && index < 0) {
             foreach(var w in (from v in triggers select v).Select((v, i) => new { v, i })) {
-              if(w.v.HitState == true) {
+              if(w.v.HitState) {
                 index = w.i;
                 break;
               }
